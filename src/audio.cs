@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class audio : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
