@@ -70,8 +70,8 @@ public static class Escenas
             if (i == 2) tooltipLiquido.tooltipMessage = "Miel: 1,42 g/cm³"; // los otros muestran su tag
             pisos[i] = Caja("Piso" + liquidos[i], x, -1.25f, 3, 0.1f, true);
             pisos[i].layer = LayerMask.NameToLayer("Pisos");
-            Caja(new[] { "Subsuelo", "SubsueloAgua", "SubsueloMiel" }[i], x, -4.75f, 3, 0.5f, true,
-                new[] { "Subsuelo", "SubsueloAgua", "SubsueloMiel" }[i]);
+            string subsuelo = new[] { "Subsuelo", "SubsueloAgua", "SubsueloMiel" }[i];
+            Caja(subsuelo, x, -4.75f, 3, 0.5f, true, subsuelo);
         }
 
         GameObject objCorcho = Cuerpo("Corcho", -7, 2, 0.5f, RigidbodyType2D.Kinematic);
