@@ -23,9 +23,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
+            // Only whole objects are destroyed here: that is all the scripts ask for.
             if (obj is GameObject go)
                 foreach (GameObject g in go.WithChildren()) g.Remove();
-            else if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
         }
 
         public static void DontDestroyOnLoad(Object target) =>
