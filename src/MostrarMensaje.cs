@@ -13,7 +13,7 @@ public class MostrarMensaje : MonoBehaviour
     private void Start()
     {
         ConectarBoton();
-        fondoMensaje.SetActive(false);
+        if (mensajeCoroutine == null) fondoMensaje.SetActive(false);
     }
 
     /// <summary>
@@ -52,10 +52,13 @@ public class MostrarMensaje : MonoBehaviour
         if (fondoMensaje != null)
         {
             Button boton = fondoMensaje.GetComponent<Button>();
-            // A runtime listener is added only when the Inspector gave the button no persistent
+            // A single runtime listener is kept only when the Inspector gave the button no persistent
             // listeners.
             if (boton != null && boton.onClick.GetPersistentEventCount() == 0)
+            {
+                boton.onClick.RemoveListener(CerrarMensaje);
                 boton.onClick.AddListener(CerrarMensaje);
+            }
         }
     }
 }

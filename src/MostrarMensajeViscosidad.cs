@@ -16,8 +16,8 @@ public class MostrarMensajeViscosidad : MonoBehaviour
     private void Start()
     {
         ConectarBoton();
-        // The background starts hidden and appears only through Mostrar.
-        fondoMensaje.SetActive(false);
+        // The background starts hidden, unless Mostrar already ran, and appears only through Mostrar.
+        if (mensajeCoroutine == null) fondoMensaje.SetActive(false);
     }
 
     public void Mostrar(string mensaje, float duracion = 5f)
@@ -55,7 +55,10 @@ public class MostrarMensajeViscosidad : MonoBehaviour
             Button boton = fondoMensaje.GetComponent<Button>();
             // Inspector-assigned onClick listeners take precedence, and then nothing is added.
             if (boton != null && boton.onClick.GetPersistentEventCount() == 0)
+            {
+                boton.onClick.RemoveListener(CerrarMensaje);
                 boton.onClick.AddListener(CerrarMensaje);
+            }
         }
     }
 }

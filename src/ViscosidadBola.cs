@@ -34,14 +34,17 @@ public class ViscosidadBola : MonoBehaviour
             Vector2 dir = targetPos - rb.position;
             float dist = dir.magnitude;
             // The ray runs from the ball to the cursor on the Piso layer only, so dragging can't
-            // carry the ball past the floor.
+            // carry the ball past the floor; the ball's edge, not its centre, stops at the floor.
             int layerMask = LayerMask.GetMask("Piso");
             RaycastHit2D hit = Physics2D.Raycast(rb.position, dir, dist, layerMask);
 
             if (hit.collider != null)
             {
-                // Si hay colisión, parar en el punto de impacto menos un pequeño offset
-                Vector2 stopPos = hit.point - dir.normalized * 0.02f; // 0.02f es el margen
+                // Si hay colisión, parar con el borde de la bola en el punto de impacto menos un pequeño offset
+                Vector3 radio = GetComponent<Collider2D>().bounds.extents;
+                float borde = (Mathf.Abs(hit.normal.x) * radio.x + Mathf.Abs(hit.normal.y) * radio.y)
+                    / -Vector2.Dot(dir.normalized, hit.normal);
+                Vector2 stopPos = hit.point - dir.normalized * (borde + 0.02f); // 0.02f es el margen
                 rb.MovePosition(stopPos);
             }
             else

@@ -99,12 +99,14 @@ public class arrastrar : MonoBehaviour
         );
 
         // The ray starts at the centre and reaches skinWidth past the target. On a hit the centre
-        // stops skinWidth before the hit point: a hit at (3,0) while moving right with 0.02 gives
-        // (2.98,0).
+        // stops where the collider's edge is skinWidth before the hit point: a hit at (3,0) on a
+        // wall facing left, moving right with half-width 0.5 and 0.02, gives (2.48,0).
         if (hit.collider != null)
         {
             // Calculamos el punto donde tendría que estar el centro del objeto para quedar justo tocando el borde
-            Vector2 contactPoint = hit.point - dirNorm * skinWidth;
+            float borde = (Mathf.Abs(hit.normal.x) * col.bounds.extents.x + Mathf.Abs(hit.normal.y) * col.bounds.extents.y)
+                / -Vector2.Dot(dirNorm, hit.normal);
+            Vector2 contactPoint = hit.point - dirNorm * (borde + skinWidth);
             rb.MovePosition(contactPoint);
         }
         else

@@ -35,6 +35,7 @@ namespace UnityEngine
     public class Collider2D : Component
     {
         public bool isTrigger { get; set; }
+        public Bounds bounds => new Bounds { extents = HalfSize };
 
         internal Vector2 HalfSize
         {
@@ -73,6 +74,7 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
+        public Vector2 normal { get; internal set; }
     }
 
     public struct LayerMask
@@ -114,7 +116,11 @@ namespace UnityEngine
                     && Clip(origin.y, d.y, c.Min.y, c.Max.y, ref t0, ref t1) && t0 < nearest)
                 {
                     nearest = t0;
-                    hit = new RaycastHit2D { collider = c, point = origin + d * t0 };
+                    Vector2 p = origin + d * t0, q = p - (Vector2)c.transform.position;
+                    // A ray that starts inside the box gets the reverse of its direction, as in Unity.
+                    Vector2 normal = t0 <= 0 ? d * -1 : Math.Abs(Math.Abs(q.x) - c.HalfSize.x) < Math.Abs(Math.Abs(q.y) - c.HalfSize.y)
+                        ? new Vector2(Math.Sign(q.x), 0) : new Vector2(0, Math.Sign(q.y));
+                    hit = new RaycastHit2D { collider = c, point = p, normal = normal };
                 }
             }
             return hit;

@@ -62,6 +62,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new();
         public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
 
         /// <summary>Listeners set in the Inspector; there is none here.</summary>

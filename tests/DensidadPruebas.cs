@@ -126,7 +126,9 @@ public class DensidadPruebas : Partida
         Jugar("down");
         Assert.Equal(RigidbodyType2D.Dynamic, rb.bodyType);
         Jugar("mouse 0 -3", "wait 0.1");
-        Assert.Equal(-1.18f, rb.position.y, 3);
+        Assert.Equal(-0.93f, rb.position.y, 3); // su borde, no su centro, queda antes del piso
+        Jugar("mouse 1 -3", "wait 0.1");
+        Assert.InRange(rb.position.y - 0.25f, -1.2f, -1.18f);
     }
 
     [Fact]

@@ -11,7 +11,7 @@ public class ViscosidadPruebas : Partida
     {
         var rb = De<Rigidbody2D>("Bola");
         Jugar("mouse -8 2.15", "down", "mouse -8 -6", "wait 0.1");
-        Assert.Equal(-3.98f, rb.position.y, 2);
+        Assert.Equal(-3.73f, rb.position.y, 2); // su borde, no su centro, queda antes del piso
         Jugar("mouse 0 3", "wait 0.1", "up", "wait 1.5");
         Assert.InRange(rb.linearVelocity.y, -2.2f, -1.99f);
         Assert.Contains("hierro se hunde rápidamente en el agua", De<TextMeshProUGUI>("TextoMensaje").text);
