@@ -46,8 +46,7 @@ public class arrastrar : MonoBehaviour
             rb.bodyType = RigidbodyType2D.Dynamic;
         }
 
-        Vector3 mouseScreen = Input.mousePosition;
-        Vector3 mouseWorld = Camera.main.ScreenToWorldPoint(mouseScreen);
+        Vector3 mouseWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // The offset keeps the grab point under the cursor. For example, an object at (2,1)
         // clicked at (1.5,1) gets offset (0.5,0), so it does not snap its centre to the cursor.
         offset = transform.position - new Vector3(mouseWorld.x, mouseWorld.y, transform.position.z);
@@ -69,8 +68,7 @@ public class arrastrar : MonoBehaviour
     {
         if (arrastrando)
         {
-            Vector3 mouseScreen = Input.mousePosition;
-            Vector3 mouseWorld = Camera.main.ScreenToWorldPoint(mouseScreen);
+            Vector3 mouseWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             targetPos = new Vector2(mouseWorld.x, mouseWorld.y) + (Vector2)offset;
         }
     }
@@ -80,9 +78,8 @@ public class arrastrar : MonoBehaviour
         if (!arrastrando) return;
 
         Vector2 currentPos = rb.position;
-        Vector2 destination = targetPos;
 
-        Vector2 direction = destination - currentPos;
+        Vector2 direction = targetPos - currentPos;
         float distance = direction.magnitude;
         // Moves below 0.0001 are skipped so a near-zero vector is never normalized.
         if (distance < 0.0001f)
@@ -112,7 +109,7 @@ public class arrastrar : MonoBehaviour
         else
         {
             // Si no hay colisión, seguimos normalmente
-            rb.MovePosition(destination);
+            rb.MovePosition(targetPos);
         }
     }
 }
