@@ -9,6 +9,7 @@ public class ViscosidadBola : MonoBehaviour
 
     private float velocidadMaxActual = -9.81f;
     private Rigidbody2D rb;
+    private Collider2D col;
     private bool enLiquido = false;
     private bool siendoArrastrado = false;
 
@@ -21,6 +22,7 @@ public class ViscosidadBola : MonoBehaviour
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
+        col = GetComponent<Collider2D>();
     }
 
     void Update()
@@ -41,7 +43,7 @@ public class ViscosidadBola : MonoBehaviour
             if (hit.collider != null)
             {
                 // Si hay colisión, parar con el borde de la bola en el punto de impacto menos un pequeño offset
-                Vector3 radio = GetComponent<Collider2D>().bounds.extents;
+                Vector3 radio = col.bounds.extents;
                 float borde = (Mathf.Abs(hit.normal.x) * radio.x + Mathf.Abs(hit.normal.y) * radio.y)
                     / -Vector2.Dot(dir.normalized, hit.normal);
                 Vector2 stopPos = hit.point - dir.normalized * (borde + 0.02f); // 0.02f es el margen
